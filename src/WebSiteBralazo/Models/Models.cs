@@ -1,0 +1,8 @@
+using System.Web;
+
+namespace WebSiteBralazo.Models
+{
+    public class Models
+    {
+    }
+}
