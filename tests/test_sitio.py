@@ -16,7 +16,6 @@ import pytest
 RAIZ = os.path.dirname(os.path.dirname(os.path.abspath(__file__)))
 SITIO = os.path.join(RAIZ, 'src', 'WebSiteBralazo')
 URL = 'http://127.0.0.1:8080/'
-AJUSTES = {'parametro5': 'contacto@localhost', 'parametro6': 'localhost'}
 
 
 @pytest.fixture(scope='session', autouse=True)
@@ -56,8 +55,8 @@ def correo(marca):
 
 
 def contacto(marca, **cambios):
-    parametros = dict(AJUSTES, parametro1=marca, parametro2='López', parametro3='8112345678', parametro4='ana@example.com',
-                      parametro7='', parametro8='general')
+    parametros = dict(parametro1=marca, parametro2='López', parametro3='8112345678', parametro4='ana@example.com',
+                      parametro5='', parametro6='', parametro7='', parametro8='general')
     parametros.update(cambios)
     return metodo('EnviarCorreo', **parametros)[1]['d']
 
@@ -65,7 +64,7 @@ def contacto(marca, **cambios):
 def test_pagina():
     estado, texto = enviar('', None, 'text/html')
     assert estado == 200 and 'id="form1"' in texto
-    for campo in ('contactoComentarios', 'transparenciaPlaza', 'boletinEmail', 'bolsaArchivo', 'sLatitud', 'correoDestino'):
+    for campo in ('contactoComentarios', 'transparenciaPlaza', 'boletinEmail', 'bolsaArchivo', 'sLatitud'):
         assert 'id="%s"' % campo in texto
 
 
@@ -92,8 +91,10 @@ def test_contacto_transparencia():
     assert 'Plaza: Plaza Fiesta' in mensaje.get_body(('plain',)).get_content()
 
 
-def test_contacto_sin_servidor_smtp():
-    assert contacto(uuid.uuid4().hex, parametro6='127.0.0.2').startswith('ERROR: ')
+def test_contacto_solo_a_la_empresa():
+    marca = uuid.uuid4().hex
+    assert contacto(marca, parametro5='otro@example.com', parametro6='127.0.0.2').startswith('Mensaje enviado')
+    assert correo(marca)['To'] == 'contacto@localhost'
 
 
 def test_boletin_sin_repetidos():
@@ -103,12 +104,15 @@ def test_boletin_sin_repetidos():
     for _ in range(2):
         assert metodo('EnviarCorreoBoletin', parametro1=marca, parametro2='Ana')[1]['d'].startswith('Mensaje enviado')
     assert len(open(lista, encoding='utf-8').readlines()) == antes + 1
+    metodo('EnviarCorreoBoletin', parametro1=marca[1:], parametro2='Ana')
+    assert len(open(lista, encoding='utf-8').readlines()) == antes + 2
 
 
-def bolsa(marca, archivo, contenido):
+def bolsa(marca, archivo, contenido, **cambios):
     limite = uuid.uuid4().hex
-    campos = dict(AJUSTES, parametro1=marca, parametro2='ana@example.com', parametro3='8112345678', parametro4='Monterrey',
+    campos = dict(parametro1=marca, parametro2='ana@example.com', parametro3='8112345678', parametro4='Monterrey',
                   parametro7='Ventas', parametro8='Diez años')
+    campos.update(cambios)
     partes = [('--%s\r\nContent-Disposition: form-data; name="%s"\r\n\r\n%s\r\n' % (limite, k, v)).encode() for k, v in campos.items()]
     partes.append(('--%s\r\nContent-Disposition: form-data; name="archivo"; filename="%s"\r\n\r\n' % (limite, archivo)).encode()
                   + contenido + ('\r\n--%s--\r\n' % limite).encode())
@@ -127,9 +131,14 @@ def test_bolsa_de_trabajo():
     assert os.listdir(os.path.join(SITIO, 'cv')) == ['.gitkeep']
 
     marca = uuid.uuid4().hex
-    estado, texto = bolsa(marca, 'cv.txt', b'hola')
+    estado, texto = bolsa(marca, 'cv.txt', b'hola', parametro5='otro@example.com', parametro6='127.0.0.2')
     assert texto.endswith('No se adjunto el archivo, ya que no es un tipo permitido.')
-    assert list(correo(marca).iter_attachments()) == []
+    mensaje = correo(marca)
+    assert mensaje['To'] == 'contacto@localhost' and list(mensaje.iter_attachments()) == []
+
+    estado, texto = bolsa(uuid.uuid4().hex, 'cv.pdf', pdf, parametro2='')
+    assert estado == 200 and texto.startswith('ERROR: ')
+    assert os.listdir(os.path.join(SITIO, 'cv')) == ['.gitkeep']
 
 
 def calcula(sGrados, sTdiaria):

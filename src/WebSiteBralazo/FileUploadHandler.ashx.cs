@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Web;
 using System.Net.Mail;
 using System.IO;
@@ -38,8 +39,8 @@ namespace WebSiteBralazo
             string parametro2 = context.Request.Form["parametro2"];
             string parametro3 = context.Request.Form["parametro3"];
             string parametro4 = context.Request.Form["parametro4"];
-            string parametro5 = context.Request.Form["parametro5"];
-            string parametro6 = context.Request.Form["parametro6"];
+            string parametro5 = ConfigurationManager.AppSettings["correoDestino"];
+            string parametro6 = ConfigurationManager.AppSettings["servidorSmtp"];
             string parametro7 = context.Request.Form["parametro7"];
             string parametro8 = context.Request.Form["parametro8"];
 
@@ -54,34 +55,33 @@ namespace WebSiteBralazo
 
             // correo de mensaje.
             MailMessage objeto_mail = new MailMessage();
-            objeto_mail.From = new MailAddress(parametro2);
-            objeto_mail.To.Add(parametro5);
-            objeto_mail.Subject = asunto;
-            objeto_mail.Body = mensaje;
-            objeto_mail.IsBodyHtml = false;
-            objeto_mail.Priority = MailPriority.Normal;
-
-            // Archivos adjuntos en la sesion
-            String Archivo = sFilePatch;
-
-            if (!String.IsNullOrEmpty(Archivo))
-            {
-                System.Net.Mail.Attachment oAttachment = new System.Net.Mail.Attachment(Archivo, System.Net.Mime.MediaTypeNames.Application.Octet);
-
-                // * Add the Creation, Modification, and Read dates to the attachment.
-                System.Net.Mime.ContentDisposition disposition = oAttachment.ContentDisposition;
-                disposition.CreationDate = File.GetCreationTime(Archivo);
-                disposition.ModificationDate = File.GetLastWriteTime(Archivo);
-                disposition.ReadDate = File.GetLastAccessTime(Archivo);
-
-                objeto_mail.Attachments.Add(oAttachment);
-            }
-
-            SmtpClient clienteSMTP = new SmtpClient();
-            clienteSMTP.Host = parametro6;
-
             try
             {
+                objeto_mail.From = new MailAddress(parametro2);
+                objeto_mail.To.Add(parametro5);
+                objeto_mail.Subject = asunto;
+                objeto_mail.Body = mensaje;
+                objeto_mail.IsBodyHtml = false;
+                objeto_mail.Priority = MailPriority.Normal;
+
+                // Archivos adjuntos en la sesion
+                String Archivo = sFilePatch;
+
+                if (!String.IsNullOrEmpty(Archivo))
+                {
+                    System.Net.Mail.Attachment oAttachment = new System.Net.Mail.Attachment(Archivo, System.Net.Mime.MediaTypeNames.Application.Octet);
+
+                    // * Add the Creation, Modification, and Read dates to the attachment.
+                    System.Net.Mime.ContentDisposition disposition = oAttachment.ContentDisposition;
+                    disposition.CreationDate = File.GetCreationTime(Archivo);
+                    disposition.ModificationDate = File.GetLastWriteTime(Archivo);
+                    disposition.ReadDate = File.GetLastAccessTime(Archivo);
+
+                    objeto_mail.Attachments.Add(oAttachment);
+                }
+
+                SmtpClient clienteSMTP = new SmtpClient();
+                clienteSMTP.Host = parametro6;
                 clienteSMTP.Send(objeto_mail);
                 mensaje = "Mensaje enviado satisfactoriamente.\n Gracias por contactarnos.";
             }

@@ -10,10 +10,6 @@
     <form id="form1" runat="server">
         <h1>Bralazo</h1>
 
-        <!-- Datos del sitio que el servidor usa para enviar el correo -->
-        <input type="hidden" id="correoDestino" value="contacto@localhost" />
-        <input type="hidden" id="servidorSmtp" value="localhost" />
-
         <h2>Contacto</h2>
         <p>Nombre <input type="text" id="contactoNombre" /></p>
         <p>Apellido <input type="text" id="contactoApellido" /></p>
@@ -95,7 +91,7 @@
         function enviarContacto() {
             llamar('EnviarCorreo', {
                 parametro1: valor('contactoNombre'), parametro2: valor('contactoApellido'), parametro3: valor('contactoTelefono'),
-                parametro4: valor('contactoEmail'), parametro5: valor('correoDestino'), parametro6: valor('servidorSmtp'),
+                parametro4: valor('contactoEmail'), parametro5: '', parametro6: '',
                 parametro7: valor('contactoComentarios'), parametro8: 'general'
             }, 'respuestaContacto', texto);
         }
@@ -103,7 +99,7 @@
         function enviarTransparencia() {
             llamar('EnviarCorreo', {
                 parametro1: valor('transparenciaNombre'), parametro2: valor('transparenciaEmail'), parametro3: valor('transparenciaPlaza'),
-                parametro4: '', parametro5: valor('correoDestino'), parametro6: valor('servidorSmtp'),
+                parametro4: '', parametro5: '', parametro6: '',
                 parametro7: valor('transparenciaComentarios'), parametro8: 'transparencia'
             }, 'respuestaTransparencia', texto);
         }
@@ -118,8 +114,6 @@
             datos.append('parametro2', valor('bolsaEmail'));
             datos.append('parametro3', valor('bolsaTelefono'));
             datos.append('parametro4', valor('bolsaCiudad'));
-            datos.append('parametro5', valor('correoDestino'));
-            datos.append('parametro6', valor('servidorSmtp'));
             datos.append('parametro7', valor('bolsaArea'));
             datos.append('parametro8', valor('bolsaResumen'));
             var archivo = document.getElementById('bolsaArchivo').files[0];

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Net.Mail;
 using System.IO;
 using System.Web.Services;
@@ -49,7 +50,7 @@ namespace WebSiteBralazo
             // correo de mensaje.
             MailMessage objeto_mail = new MailMessage();
             objeto_mail.From = new MailAddress(From);
-            objeto_mail.To.Add(parametro5);
+            objeto_mail.To.Add(ConfigurationManager.AppSettings["correoDestino"]);
             objeto_mail.Subject = asunto;
             objeto_mail.Body = mensaje;
             //lectura de las posibles etiquetas HTML que se pueden colocar en el texto del mensaje
@@ -58,7 +59,7 @@ namespace WebSiteBralazo
             objeto_mail.Priority = MailPriority.Normal;
 
             SmtpClient clienteSMTP = new SmtpClient();
-            clienteSMTP.Host = parametro6;
+            clienteSMTP.Host = ConfigurationManager.AppSettings["servidorSmtp"];
 
             try
             {
@@ -101,7 +102,7 @@ namespace WebSiteBralazo
 
                         while ((row = sr.ReadLine()) != null)
                         {
-                            if (row.Contains(parametro1))
+                            if (row.StartsWith(parametro1 + "\t"))
                             {
                                 repetido = true;
                                 break;
