@@ -34,7 +34,6 @@ namespace WebSiteBralazo
                 }
             }
 
-            // Block for correo datos
             string parametro1 = context.Request.Form["parametro1"];
             string parametro2 = context.Request.Form["parametro2"];
             string parametro3 = context.Request.Form["parametro3"];
@@ -46,9 +45,6 @@ namespace WebSiteBralazo
 
             string mensaje = "";
 
-            // End Block for correo datos
-
-            // Block for correo de mensaje.
             string asunto = "Forma Bolsa de trabajo Bralazo";
 
             mensaje = string.Format("Nombre: {0}\n\n Email: {1}\n\n Teléfono: {2}\n\n Ciudad: {3} \n\n Área de interés: {4} \n\n Resumen de experiencia: {5}", parametro1, parametro2, parametro3, parametro4, parametro7, parametro8);

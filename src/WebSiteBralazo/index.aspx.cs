@@ -21,7 +21,6 @@ namespace WebSiteBralazo
         {
             string mensaje = "";
 
-            // Block for correo de mensaje.
             string cuerpo = "";
             string asunto = "";
             string From = "";
@@ -45,7 +44,6 @@ namespace WebSiteBralazo
                     mensaje = string.Format("Nombre: {0}\n\n Plaza: {1}\n\n Email: {2}\n\n Comentarios: {3}", parametro1, parametro3, parametro2, parametro7);
                     break;
             }
-            // End Block for correo de mensaje.
 
             // correo de mensaje.
             MailMessage objeto_mail = new MailMessage();
