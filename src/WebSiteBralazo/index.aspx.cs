@@ -154,19 +154,19 @@ namespace WebSiteBralazo
 
             #region Ventanas
             double dVNorteArea = dU * iVNorte;
-            double dVNorteCTLF = dDatos.ventana_GLF(iGrados, 0, dLatitud);// VENTANA NORTE
-            double dVNorte = dVNorteArea * dVNorteCTLF;
+            double dVNorteGLF = dDatos.ventana_GLF(iGrados, 0, dLatitud);// VENTANA NORTE
+            double dVNorte = dVNorteArea * dVNorteGLF;
 
             double dVSurArea = dU * iVSur;
-            double dVSurCTLF = dDatos.ventana_GLF(iGrados, 1, dLatitud);
-            double dVSur = dVSurArea * dVSurCTLF;
+            double dVSurGLF = dDatos.ventana_GLF(iGrados, 1, dLatitud);
+            double dVSur = dVSurArea * dVSurGLF;
 
             double dVEsteArea = dU * iVEste;
-            double dVEsteCTLF = dDatos.ventana_GLF(iGrados, 2, dLatitud);
-            double dVEste = dVEsteArea * dVEsteCTLF;
+            double dVEsteGLF = dDatos.ventana_GLF(iGrados, 2, dLatitud);
+            double dVEste = dVEsteArea * dVEsteGLF;
 
             double dVOesteArea = dU * iVOeste;
-            double dVOeste = dVOesteArea * dVEsteCTLF;
+            double dVOeste = dVOesteArea * dVEsteGLF;
             #endregion
 
             #region Puertas

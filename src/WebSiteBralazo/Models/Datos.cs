@@ -21,35 +21,35 @@ namespace WebSiteBralazo.Models
                     { "43", typeof(int) }
                }
             };
-            DataRow drGLD = dtGLF.NewRow();
-            drGLD["29"] = 57;
-            drGLD["32"] = 60;
-            drGLD["35"] = 73;
-            drGLD["38"] = 85;
-            drGLD["41"] = 91;
-            drGLD["43"] = 104;
+            DataRow drGLF = dtGLF.NewRow();
+            drGLF["29"] = 57;
+            drGLF["32"] = 60;
+            drGLF["35"] = 73;
+            drGLF["38"] = 85;
+            drGLF["41"] = 91;
+            drGLF["43"] = 104;
 
-            dtGLF.Rows.Add(drGLD);
+            dtGLF.Rows.Add(drGLF);
 
-            drGLD = dtGLF.NewRow();
-            drGLD["29"] = 85;
-            drGLD["32"] = 88;
-            drGLD["35"] = 104;
-            drGLD["38"] = 117;
-            drGLD["41"] = 120;
-            drGLD["43"] = 132;
+            drGLF = dtGLF.NewRow();
+            drGLF["29"] = 85;
+            drGLF["32"] = 88;
+            drGLF["35"] = 104;
+            drGLF["38"] = 117;
+            drGLF["41"] = 120;
+            drGLF["43"] = 132;
 
-            dtGLF.Rows.Add(drGLD);
+            dtGLF.Rows.Add(drGLF);
 
-            drGLD = dtGLF.NewRow();
-            drGLD["29"] = 142;
-            drGLD["32"] = 145;
-            drGLD["35"] = 158;
-            drGLD["38"] = 170;
-            drGLD["41"] = 173;
-            drGLD["43"] = 186;
+            drGLF = dtGLF.NewRow();
+            drGLF["29"] = 142;
+            drGLF["32"] = 145;
+            drGLF["35"] = 158;
+            drGLF["38"] = 170;
+            drGLF["41"] = 173;
+            drGLF["43"] = 186;
 
-            dtGLF.Rows.Add(drGLD);
+            dtGLF.Rows.Add(drGLF);
 
             return Convert.ToDouble(dtGLF.Rows[iOrientación][Convert.ToString(iGrados)]) * (1 + 0.3 * (dLatitud - 40) / 8);
 
@@ -74,53 +74,53 @@ namespace WebSiteBralazo.Models
                     { "43-H", typeof(int) }
                 }
             };
-            DataRow drCLDT = dtCLTD.NewRow();
-            drCLDT["29-L"] = 4;
-            drCLDT["29-M"] = 2;
-            drCLDT["32-L"] = 7;
-            drCLDT["32-M"] = 4;
-            drCLDT["32-H"] = 2;
-            drCLDT["35-L"] = 10;
-            drCLDT["35-M"] = 7;
-            drCLDT["35-H"] = 4;
-            drCLDT["38-M"] = 10;
-            drCLDT["38-H"] = 7;
-            drCLDT["41-M"] = 10;
-            drCLDT["43-H"] = 13;
+            DataRow drCLTD = dtCLTD.NewRow();
+            drCLTD["29-L"] = 4;
+            drCLTD["29-M"] = 2;
+            drCLTD["32-L"] = 7;
+            drCLTD["32-M"] = 4;
+            drCLTD["32-H"] = 2;
+            drCLTD["35-L"] = 10;
+            drCLTD["35-M"] = 7;
+            drCLTD["35-H"] = 4;
+            drCLTD["38-M"] = 10;
+            drCLTD["38-H"] = 7;
+            drCLTD["41-M"] = 10;
+            drCLTD["43-H"] = 13;
 
-            dtCLTD.Rows.Add(drCLDT);
+            dtCLTD.Rows.Add(drCLTD);
 
-            drCLDT = dtCLTD.NewRow();
-            drCLDT["29-L"] = 6;
-            drCLDT["29-M"] = 3;
-            drCLDT["32-L"] = 9;
-            drCLDT["32-M"] = 6;
-            drCLDT["32-H"] = 3;
-            drCLDT["35-L"] = 12;
-            drCLDT["35-M"] = 9;
-            drCLDT["35-H"] = 6;
-            drCLDT["38-M"] = 12;
-            drCLDT["38-H"] = 9;
-            drCLDT["41-M"] = 12;
-            drCLDT["43-H"] = 14;
+            drCLTD = dtCLTD.NewRow();
+            drCLTD["29-L"] = 6;
+            drCLTD["29-M"] = 3;
+            drCLTD["32-L"] = 9;
+            drCLTD["32-M"] = 6;
+            drCLTD["32-H"] = 3;
+            drCLTD["35-L"] = 12;
+            drCLTD["35-M"] = 9;
+            drCLTD["35-H"] = 6;
+            drCLTD["38-M"] = 12;
+            drCLTD["38-H"] = 9;
+            drCLTD["41-M"] = 12;
+            drCLTD["43-H"] = 14;
 
-            dtCLTD.Rows.Add(drCLDT);
+            dtCLTD.Rows.Add(drCLTD);
 
-            drCLDT = dtCLTD.NewRow();
-            drCLDT["29-L"] = 10;
-            drCLDT["29-M"] = 7;
-            drCLDT["32-L"] = 12;
-            drCLDT["32-M"] = 10;
-            drCLDT["32-H"] = 7;
-            drCLDT["35-L"] = 16;
-            drCLDT["35-M"] = 13;
-            drCLDT["35-H"] = 10;
-            drCLDT["38-M"] = 16;
-            drCLDT["38-H"] = 13;
-            drCLDT["41-M"] = 16;
-            drCLDT["43-H"] = 18;
+            drCLTD = dtCLTD.NewRow();
+            drCLTD["29-L"] = 10;
+            drCLTD["29-M"] = 7;
+            drCLTD["32-L"] = 12;
+            drCLTD["32-M"] = 10;
+            drCLTD["32-H"] = 7;
+            drCLTD["35-L"] = 16;
+            drCLTD["35-M"] = 13;
+            drCLTD["35-H"] = 10;
+            drCLTD["38-M"] = 16;
+            drCLTD["38-H"] = 13;
+            drCLTD["41-M"] = 16;
+            drCLTD["43-H"] = 18;
 
-            dtCLTD.Rows.Add(drCLDT);
+            dtCLTD.Rows.Add(drCLTD);
 
             string indice = Convert.ToString(iGrados) + "-" + sTDiaria;
 
