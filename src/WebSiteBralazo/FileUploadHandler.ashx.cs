@@ -10,7 +10,7 @@ namespace WebSiteBralazo
     {
         public void ProcessRequest(HttpContext context)
         {
-            string sFilePatch = "";
+            string sFilePath = "";
             string sMensaje = "";
 
             if (context.Request.Files.Count > 0)
@@ -22,8 +22,8 @@ namespace WebSiteBralazo
                     HttpPostedFile file = files[i];
                     if ((Path.GetExtension(file.FileName) == ".doc") || (Path.GetExtension(file.FileName) == ".docx") || (Path.GetExtension(file.FileName) == ".pdf"))
                     {
-                        sFilePatch = context.Server.MapPath("~/cv/" + Path.GetFileName(file.FileName));
-                        file.SaveAs(sFilePatch);
+                        sFilePath = context.Server.MapPath("~/cv/" + Path.GetFileName(file.FileName));
+                        file.SaveAs(sFilePath);
                     }
                     else
                     {
@@ -61,7 +61,7 @@ namespace WebSiteBralazo
                 objeto_mail.Priority = MailPriority.Normal;
 
                 // Archivos adjuntos en la sesion
-                String Archivo = sFilePatch;
+                String Archivo = sFilePath;
 
                 if (!String.IsNullOrEmpty(Archivo))
                 {
@@ -90,8 +90,8 @@ namespace WebSiteBralazo
                 // eliminación segura ----- 
                 objeto_mail.Dispose();
 
-                if (File.Exists(sFilePatch))
-                    File.Delete(sFilePatch);
+                if (File.Exists(sFilePath))
+                    File.Delete(sFilePath);
             }
             context.Response.ContentType = "text/plain";
             context.Response.Write(string.Format("{0} {1}", mensaje, sMensaje));
