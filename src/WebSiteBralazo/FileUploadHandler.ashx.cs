@@ -61,17 +61,15 @@ namespace WebSiteBralazo
                 objeto_mail.Priority = MailPriority.Normal;
 
                 // Archivos adjuntos en la sesion
-                String Archivo = sFilePath;
-
-                if (!String.IsNullOrEmpty(Archivo))
+                if (!String.IsNullOrEmpty(sFilePath))
                 {
-                    System.Net.Mail.Attachment oAttachment = new System.Net.Mail.Attachment(Archivo, System.Net.Mime.MediaTypeNames.Application.Octet);
+                    System.Net.Mail.Attachment oAttachment = new System.Net.Mail.Attachment(sFilePath, System.Net.Mime.MediaTypeNames.Application.Octet);
 
                     // * Add the Creation, Modification, and Read dates to the attachment.
                     System.Net.Mime.ContentDisposition disposition = oAttachment.ContentDisposition;
-                    disposition.CreationDate = File.GetCreationTime(Archivo);
-                    disposition.ModificationDate = File.GetLastWriteTime(Archivo);
-                    disposition.ReadDate = File.GetLastAccessTime(Archivo);
+                    disposition.CreationDate = File.GetCreationTime(sFilePath);
+                    disposition.ModificationDate = File.GetLastWriteTime(sFilePath);
+                    disposition.ReadDate = File.GetLastAccessTime(sFilePath);
 
                     objeto_mail.Attachments.Add(oAttachment);
                 }
